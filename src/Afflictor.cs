@@ -18,6 +18,9 @@ public class Afflictor : MonoBehaviour {
         }
     }
 
+    void OnTriggerEnter(Collider other) { bang(); }
+    void OnCollisionEnter(Collision collision) { bang(); }
+
     public float maxDamage() {
         return damageSpectrum.Evaluate(0);
     }

@@ -4,11 +4,7 @@ using UnityEngine;
 using CoherentNoise;
 using CoherentNoise.Generation;
 using CoherentNoise.Generation.Fractal;
-using CoherentNoise.Generation.Misc;
-using CoherentNoise.Generation.Patterns;
 using CoherentNoise.Generation.Displacement;
-using CoherentNoise.Generation.Combination;
-using CoherentNoise.Generation.Modification;
 
 /// <summary>
 /// Builds the distant backdrop a piece at a time across frames: camera, star, star field, nebulae,

@@ -54,6 +54,8 @@ public class DemoSpin : MonoBehaviour {
 		drawLabel = true;
 	}
 
+	private void OnMouseDown() { GameManager.instance.chooseShip(craft); }
+
 	private void OnMouseExit() {
 		drawLabel = false;
 	}

@@ -87,7 +87,7 @@ public class FlightController : MonoBehaviour
 		// Walks every sibling craft under this controller's parent and flips all their PyBehaviour
 		// objects, so one toggle switches the autopilot scripts of the whole set together.
 		foreach( Transform craft in transform.parent ) {
-			foreach( PyBehaviour pyb in craft.gameObject.GetComponentsInChildren<PyBehaviour>() ) {
+			foreach( PyBehaviour pyb in craft.gameObject.GetComponentsInChildren<PyBehaviour>(true) ) {
 				pyb.gameObject.SetActive( autoPilot );				
 			
 				// This runs once per PyBehaviour found, so the log gets one line per script, and

@@ -58,7 +58,7 @@ public class Objective {
 		if( state == FlightGroupState.SURVIVE ) {
 			float destroyPercent = (float)flightGroup.totalDestroyed / flightGroup.totalCraft; 
 			// Strictly greater: losing exactly the allowed fraction does not fail.
-			if( ( destroyPercent ) > percent ) {
+			if( ( destroyPercent ) > 1 - percent ) {
 				status = Status.FAILED;
 				EventLog.addObjective(
 					String.Format("Objective {0}! Flight Group {1} : {2}% Must {3}!",EventLog.red("FAILED"),

@@ -2,7 +2,6 @@ using UnityEngine;
 using CoherentNoise;
 using CoherentNoise.Generation;
 using CoherentNoise.Generation.Fractal;
-using CoherentNoise.Generation.Modification;
 
 public class Planet : MonoBehaviour {
 

@@ -7,8 +7,10 @@ public class Player : MonoBehaviour {
 	public static Player instance = null;
 	public Beaker<Camera> playerCamera;
 	
-	void Start () {
+	void Awake () {
         playerCamera = Beaker<Camera>.family(gameObject);
+	}
+	void Start () {
 		
 		// Only one Player stays active. The previous one is deactivated when a new one starts.
 		if(instance) {

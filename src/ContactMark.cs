@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// A mark on the contacts list.
+public class ContactMark : MonoBehaviour {
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// Marks a point of a Course.
+public class Waypoint : MonoBehaviour {
+}
