@@ -40,8 +40,8 @@ public static class GameAssets {
 			playerController.AddComponent<UserContactManager>();
 			playerController.AddComponent<UserWeaponController>();
 
-			Host.Register("Falcon", ship("Falcon", 60, 70, wash, shieldHit));
-			Host.Register("Hawk", ship("Hawk", 75, 90, wash, shieldHit));
+			Host.Register("Falcon", ship("Falcon", 70, 90, 90, wash, shieldHit));
+			Host.Register("Hawk", ship("Hawk", 60, 70, 60, wash, shieldHit));
 			falconModel = model("Falcon");
 			hawkModel = model("Hawk");
 		});
@@ -107,7 +107,7 @@ public static class GameAssets {
 	}
 
 	// A ship: the craft at its root, an essential cockpit, a hull, an engine, a shield, lasers and missiles.
-	static GameObject ship(string name, float topSpeed, float turnRate, GameObject wash, GameObject shieldHit) {
+	static GameObject ship(string name, float topSpeed, float turnRate, float fiber, GameObject wash, GameObject shieldHit) {
 		GameObject root = new GameObject(name);
 		root.AddComponent<Craft>();
 		root.AddComponent<Propulsion>();
@@ -118,8 +118,8 @@ public static class GameAssets {
 
 		GameObject cockpit = part("Cockpit", root, new Vector3(0, 0, 2));
 		cockpit.AddComponent<Cockpit>();
-		hull(cockpit, 60, true);
-		hull(part("Hull", root, new Vector3(0, 0, -2)), 80, false);
+		hull(cockpit, fiber, true);
+		hull(part("Hull", root, new Vector3(0, 0, -2)), fiber + 20, false);
 
 		Engine engine = part("Engine", root, new Vector3(0, 0, -4)).AddComponent<Engine>();
 		engine.throttleToThrust = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, topSpeed));

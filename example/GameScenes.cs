@@ -16,7 +16,7 @@ public static class GameScenes {
 		Host.Scene("Genesis", () => {
 			Venue palentis = venue("Palentis System");
 			venue("Arthix System");
-			FlightGroup alpha = group("Alpha", GameAssets.alliance, palentis, null, 2, 2, Vector3.zero);
+			FlightGroup alpha = group("Alpha", GameAssets.alliance, palentis, null, 3, 3, Vector3.zero);
 			alpha.playerController = GameAssets.playerController;
 			FlightGroup raiders = group("Raiders", GameAssets.raiders, palentis, Resources.Load("Hawk") as GameObject, 3, 2, new Vector3(0, 0, 600));
 			objective(alpha, raiders, Objective.FlightGroupState.DESTROYED, 1f);

@@ -9,6 +9,7 @@ using UnityEngine;
 // of standard input, and shows the game's screen on standard output.
 public static class Program {
 	static int shownTarget = -1;
+	static Venue shownVenue;
 	static Dictionary<UnityEngine.Object, float> integrity = new Dictionary<UnityEngine.Object, float>();
 
 	public static void Main() {
@@ -58,11 +59,16 @@ public static class Program {
 	}
 
 	static void show(string text) {
-		Console.WriteLine(Regex.Replace(text, "</?color[^>]*>", ""));
+		Console.WriteLine(Time.time.ToString("0.0") + " " + Regex.Replace(text, "</?color[^>]*>", ""));
 	}
 
-	// The HUD's part of the screen: the player's target, and hits on shields and hull parts.
+	// The HUD's part of the screen: the player's venue and target, and hits on shields and hull parts.
 	static void watch() {
+		Craft mine = Player.instance ? Player.instance.gameObject.findInLineage<Craft>() : null;
+		if (mine && mine.venue && mine.venue != shownVenue) {
+			shownVenue = mine.venue;
+			show("Venue: " + shownVenue.name);
+		}
 		Craft[] crafts = Venue.venues.Values.SelectMany(v => v.registry.Values).Where(c => c).ToArray();
 		if (ContactManager.playerTargetId != shownTarget) {
 			shownTarget = ContactManager.playerTargetId;
@@ -76,8 +82,9 @@ public static class Program {
 	}
 
 	static void report(Craft craft, UnityEngine.Object part, string what, float now) {
-		if (integrity.TryGetValue(part, out float before) && now < before) {
-			show(string.Format("{0}: {1} hit, {2:0} left", craft.getName(), what, Mathf.Max(0, now)));
+		now = Mathf.Max(0, now);
+		if (integrity.TryGetValue(part, out float before) && now != before) {
+			show(string.Format(now < before ? "{0}: {1} hit, {2:0} left" : "{0}: {1} charged to {2:0}", craft.getName(), what, now));
 		}
 		integrity[part] = now;
 	}

@@ -37,7 +37,7 @@ public class Ordinance : MonoBehaviour {
 	private void activate() {
 		if (discharge) {
 			Discharge d = Instantiate(discharge, transform.position + transform.forward, transform.rotation) as Discharge;
-			venue.addResident(d.gameObject);
+			if (venue) venue.addResident(d.gameObject);
 		}
 		// Lifetime is range over speed, e.g. 2000 m at 500 gives 4 s; the 3 s default applies only
 		// until Get broadcasts activate.

@@ -156,7 +156,7 @@ namespace UnityEngine {
 		// Unity serializes public or [SerializeField] fields of scripts, and all the state of its own types.
 		static bool serialized(FieldInfo f) {
 			if (engineType(f.DeclaringType)) return true;
-			if (f.IsInitOnly || f.IsNotSerialized) return false;
+			if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
 			return (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && serializable(f.FieldType);
 		}
 
@@ -165,7 +165,12 @@ namespace UnityEngine {
 			if (t.IsArray) return serializable(t.GetElementType());
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return serializable(t.GetGenericArguments()[0]);
 			if (typeof(Delegate).IsAssignableFrom(t)) return false;
-			return engineType(t) || t.IsDefined(typeof(SerializableAttribute), false);
+			return engineType(t) || custom(t);
+		}
+
+		// A [Serializable] class of the game's own, not one of the runtime's.
+		static bool custom(Type t) {
+			return t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly;
 		}
 
 		static void copyFields(object from, object to, Dictionary<Object, Object> map) {
@@ -198,7 +203,7 @@ namespace UnityEngine {
 			foreach (FieldInfo f in target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)) {
 				Type t = f.FieldType;
 				if (f.GetValue(target) != null || t.IsValueType || t.IsArray || t.IsAbstract || typeof(Object).IsAssignableFrom(t)) continue;
-				if (t == typeof(GUIStyle) || t.IsDefined(typeof(SerializableAttribute), false)) {
+				if (t == typeof(GUIStyle) || custom(t)) {
 					f.SetValue(target, Activator.CreateInstance(t, true));
 				}
 			}
