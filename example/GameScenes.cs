@@ -3,6 +3,7 @@ using UnityEngine;
 // The game's scenes, built in code in their plainest form: what Unity keeps as scene files.
 public static class GameScenes {
 	public const string first = "Boot";
+	public static FlightGroup alpha, raiders;
 
 	public static void register() {
 		Host.Scene(first, () => new GameObject("GameManager").AddComponent<GameManager>());
@@ -16,9 +17,9 @@ public static class GameScenes {
 		Host.Scene("Genesis", () => {
 			Venue palentis = venue("Palentis System");
 			venue("Arthix System");
-			FlightGroup alpha = group("Alpha", GameAssets.alliance, palentis, null, 3, 3, Vector3.zero);
+			alpha = group("Alpha", GameAssets.alliance, palentis, null, 3, 3, Vector3.zero);
 			alpha.playerController = GameAssets.playerController;
-			FlightGroup raiders = group("Raiders", GameAssets.raiders, palentis, Resources.Load("Hawk") as GameObject, 3, 2, new Vector3(0, 0, 600));
+			raiders = group("Raiders", GameAssets.raiders, palentis, Resources.Load("Hawk") as GameObject, 3, 2, new Vector3(0, 0, 600));
 			objective(alpha, raiders, Objective.FlightGroupState.DESTROYED, 1f);
 			objective(raiders, alpha, Objective.FlightGroupState.SURVIVE, 0.5f);
 		});

@@ -159,13 +159,14 @@ namespace UnityEngine {
 			foreach (GameObject go in all) {
 				stopCoroutines(go);
 				go.destroyed = true;
+				go.isLive = false;
 				foreach (Component c in go.components) c.destroyed = true;
 				live.Remove(go);
 			}
 		}
 
 		static void destroyAll(Func<GameObject, bool> which) {
-			foreach (GameObject go in live.Where(g => g.transform.parent == null && which(g)).ToArray()) {
+			foreach (GameObject go in live.Where(g => (g.transform.parent == null || g.transform.parent.gameObject.destroyed) && which(g)).ToArray()) {
 				pendingDestroys.Add(go);
 			}
 			destroyPending();
@@ -174,6 +175,10 @@ namespace UnityEngine {
 		// Clears the scene, its objects (with OnDestroy), assets, scenes, time and input, for a new start.
 		public static void Reset() {
 			destroyAll(go => true);
+			// What OnDestroy handlers made while the scene went is dropped too.
+			foreach (GameObject go in live) go.destroyed = true;
+			live.Clear();
+			pendingDestroys.Clear();
 			coroutines.Clear();
 			invokes.Clear();
 			assets.Clear();
