@@ -31,10 +31,12 @@ static class Play {
 		return condition();
 	}
 
+	// Keys down for a frame, then up for a frame.
 	public static void press(params KeyCode[] keys) {
 		Input.SetFrame(keys);
 		Host.Frame();
 		Input.SetFrame();
+		Host.Frame();
 	}
 
 	public static Ordinance[] rounds(string name) {
@@ -54,7 +56,7 @@ static class Play {
 		load("Genesis");
 		GameScenes.raiders.initialDelay = 0;
 		GameScenes.raiders.waveDelay = 0;
-		Assert.True(until(() => craft("Raiders 2") && craft("Alpha 3"), 30));
+		Assert.True(until(() => logged("have arrived") && craft("Alpha 3"), 30));
 		Host.Frame();
 		if (autopilots) return;
 		foreach (PyBehaviour ai in Venue.venues.Values.SelectMany(v => v.registry.Values).SelectMany(c => c.GetComponentsInChildren<PyBehaviour>())) {
