@@ -57,6 +57,8 @@ public class WeaponSystem : MonoBehaviour {
 					staggerGroups.Add(weapon.staggerGroup);
 				}
 			}
+			// The group that fires first is the one the index points at.
+			activeStaggerGroup = staggerGroups[activeStaggerGroupIndex];
 		}
 	}
 

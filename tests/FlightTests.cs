@@ -65,7 +65,7 @@ public class FlightTests {
 	public void thePythonPilotClosesOnAnEnemyAndFires() {
 		Play.battle(autopilots: true);
 		Craft wingman = Play.craft("Alpha 2");
-		Assert.True(Play.until(() => Play.rounds("Laser Bolt").Any(b => b.originator == wingman), 20));
+		Assert.True(Play.until(() => Play.rounds(wingman).Any(), 20));
 		Craft target = wingman.GetComponent<ContactManager>().currentTarget();
 		Assert.Same(GameAssets.raiders, target.faction);
 		Assert.True(Vector3.Angle(wingman.transform.forward, target.transform.position - wingman.transform.position) < 25);

@@ -39,8 +39,9 @@ static class Play {
 		Host.Frame();
 	}
 
-	public static Ordinance[] rounds(string name) {
-		return Venue.venues["Palentis System"].GetComponentsInChildren<Ordinance>().Where(o => o.name == name).ToArray();
+	// The rounds in flight that a craft fired.
+	public static Ordinance[] rounds(Craft by, string name = "Laser Bolt") {
+		return by.venue.GetComponentsInChildren<Ordinance>().Where(o => o.name == name && o.originator == by).ToArray();
 	}
 
 	public static Craft craft(string name) {
