@@ -52,7 +52,8 @@ static class Play {
 		return EventLog.entries.Any(e => e.text.Contains(text));
 	}
 
-	// Genesis once the first wave of raiders is in, with every autopilot off unless asked.
+	// Genesis once the first wave of raiders is in; unless asked, every autopilot is off and every
+	// craft stopped.
 	public static void battle(bool autopilots = false) {
 		load("Genesis");
 		GameScenes.raiders.initialDelay = 0;
@@ -60,8 +61,10 @@ static class Play {
 		Assert.True(until(() => logged("have arrived") && craft("Alpha 3"), 30));
 		Host.Frame();
 		if (autopilots) return;
-		foreach (PyBehaviour ai in Venue.venues.Values.SelectMany(v => v.registry.Values).SelectMany(c => c.GetComponentsInChildren<PyBehaviour>())) {
-			ai.gameObject.SetActive(false);
+		foreach (Craft c in Venue.venues.Values.SelectMany(v => v.registry.Values)) {
+			foreach (PyBehaviour ai in c.GetComponentsInChildren<PyBehaviour>()) ai.gameObject.SetActive(false);
+			c.GetComponent<Propulsion>().setThrottle(0);
 		}
+		Host.Frame();
 	}
 }

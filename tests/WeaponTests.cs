@@ -40,7 +40,8 @@ public class WeaponTests {
 	public void aGunCoolsDownAndAnEmptyOneStaysSilent() {
 		start();
 		Weapon gun = weapons.currentSystem().weapons[0];
-		Vector3 ahead = gun.transform.position + gun.transform.forward * 100;
+		// Straight up, where nothing is in the way.
+		Vector3 ahead = gun.transform.position + Vector3.up * 100;
 		gun.fire(ahead);
 		gun.fire(ahead);
 		Assert.Single(Play.rounds(mine));
@@ -114,7 +115,7 @@ public class WeaponTests {
 		mine.GetComponent<Propulsion>().setThrottle(1);
 		Host.Frame();
 		float shipSpeed = mine.GetComponent<Propulsion>().velocity;
-		gun.fire(gun.transform.position + gun.transform.forward * 100);
+		gun.fire(gun.transform.position + Vector3.up * 100);
 		Ordinance bolt = Play.rounds(mine).Single();
 		Assert.Equal(250 + shipSpeed, bolt.GetComponent<Propulsion>().velocity, 3);
 		// Range over launch speed: 1000 m at 250 m/s.
@@ -124,7 +125,7 @@ public class WeaponTests {
 		Assert.False(bolt.gameObject.activeSelf);
 
 		int made = mine.venue.GetComponentsInChildren<Ordinance>(true).Length;
-		gun.fire(gun.transform.position + gun.transform.forward * 100);
+		gun.fire(gun.transform.position + Vector3.up * 100);
 		Assert.Equal(made, mine.venue.GetComponentsInChildren<Ordinance>(true).Length);
 		Assert.Equal(250 + shipSpeed, Play.rounds(mine).Single().GetComponent<Propulsion>().velocity, 3);
 	}
