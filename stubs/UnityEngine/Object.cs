@@ -61,7 +61,6 @@ namespace UnityEngine {
 	public static class Time {
 		public static float time { get; internal set; }
 		public static float deltaTime { get { return Host.step; } }
-		public static float fixedDeltaTime { get { return Host.step; } }
 		public static int frameCount { get; internal set; }
 	}
 

@@ -36,7 +36,6 @@ namespace UnityEngine {
 		// Unset properties read as zero (there is no shader to give defaults).
 		public Color GetColor(string propertyName) { colors.TryGetValue(propertyName, out Color c); return c; }
 		public void SetColor(string propertyName, Color color) { colors[propertyName] = color; }
-		public float GetFloat(string propertyName) { floats.TryGetValue(propertyName, out float f); return f; }
 		public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
 		public Texture GetTexture(string propertyName) { textures.TryGetValue(propertyName, out Texture t); return t; }
 		public void SetTexture(string propertyName, Texture texture) { textures[propertyName] = texture; }
@@ -83,10 +82,8 @@ namespace UnityEngine {
 	public class LineRenderer : Renderer {
 		Vector3[] positions = new Vector3[0];
 
-		public int positionCount { get { return positions.Length; } }
 		public void SetVertexCount(int count) { System.Array.Resize(ref positions, count); }
 		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-		public Vector3 GetPosition(int index) { return positions[index]; }
 	}
 
 	public enum LightType { Spot, Directional, Point }

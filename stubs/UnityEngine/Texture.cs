@@ -32,7 +32,6 @@ namespace UnityEngine {
 			return p;
 		}
 
-		public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
 		public void SetPixel(int x, int y, Color color) { pixels[y * width + x] = store(color); }
 
 		public Color[] GetPixels() {
