@@ -102,7 +102,7 @@ namespace UnityEngine {
 				}
 				methods[(type, methodName)] = found;
 			}
-			MethodInfo method = found.OrderBy(m => m.GetParameters().Length == (value == null ? 0 : 1) ? 0 : 1).FirstOrDefault();
+			MethodInfo method = found.FirstOrDefault(m => m.GetParameters().Length == (value == null ? 0 : 1)) ?? found.FirstOrDefault();
 			if (method == null) return false;
 			try {
 				object result = method.Invoke(target, method.GetParameters().Length == 0 ? null : new[] { value });

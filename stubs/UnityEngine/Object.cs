@@ -191,7 +191,7 @@ namespace UnityEngine {
 				foreach (object item in list) copy.Add(copyValue(item, map));
 				return copy;
 			}
-			if (!serializable(value.GetType()) || typeof(Delegate).IsAssignableFrom(value.GetType())) return value;
+			if (!serializable(value.GetType())) return value;
 			object made = engineType(value.GetType()) ? RuntimeHelpers.GetUninitializedObject(value.GetType()) : Activator.CreateInstance(value.GetType(), true);
 			copyFields(value, made, map);
 			return made;
