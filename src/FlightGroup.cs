@@ -214,7 +214,7 @@ public class FlightGroup : MonoBehaviour {
 	*/
 	public void notifyDestruction( GameObject g, GameObject player = null ) {
 		// Don't bother trying to intercept this guy
-		intelligence.removeTracker( g.GetInstanceID() );
+		intelligence.removeTracker( g.GetComponent<Craft>().id );
 
 		// Remove from our list
 		_craft.Remove( g.GetComponent<Craft>() );
@@ -254,7 +254,7 @@ public class FlightGroup : MonoBehaviour {
 
 	public void notifyDeparture( GameObject g ) {
 		// Don't bother trying to intercept this guy
-		intelligence.removeTracker( g.GetInstanceID() );
+		intelligence.removeTracker( g.GetComponent<Craft>().id );
 
 		// Remove from our list
 		_craft.Remove( g.GetComponent<Craft>() );

@@ -24,7 +24,7 @@ public class PlanetQuirk : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Builds a hexagonal fan of six triangles around coreNormal.
+	/// Builds a hexagonal fan of six triangles around coreNormal, each split in four per level.
 	/// </summary>
 	protected void createMesh() {
 		// Angle must be a factor of 360 / 60 (chained hexes...)
@@ -121,7 +121,24 @@ public class PlanetQuirk : MonoBehaviour {
 			}
 		}
 		else {
-			
+			// Each facet splits into its three corner triangles and the middle one, keeping its winding
+			List<Facet> split = new List<Facet>();
+			foreach(Facet facet in facets) {
+				Vertex a = _midpoint(facet.p1, facet.p2);
+				Vertex b = _midpoint(facet.p2, facet.p3);
+				Vertex c = _midpoint(facet.p3, facet.p1);
+				
+				split.Add(new Facet(facet.p1, a, c));
+				split.Add(new Facet(a, facet.p2, b));
+				split.Add(new Facet(c, b, facet.p3));
+				split.Add(new Facet(a, b, c));
+			}
+			_addFacets(split, depth-1);
 		}
+	}
+	
+	protected Vertex _midpoint(Vertex p1, Vertex p2) {
+		Vector3 m = (p1.v + p2.v) * 0.5f;
+		return new Vertex(m, m, m - coreNormal, -1);
 	}
 }

@@ -134,6 +134,20 @@ public class RuleTests {
 	}
 
 	[Fact]
+	public void planetQuirkSplitsEachFacetInFourPerLevel() {
+		Play.load(GameScenes.first);
+		PlanetQuirk quirk = new GameObject("quirk").AddComponent<PlanetQuirk>();
+		quirk.coreNormal = new Vector3(0, 10, 0);
+		Host.Run(0.04f);
+		Vector3[] v = quirk.GetComponent<MeshFilter>().sharedMesh.vertices;
+		Assert.Equal(6 * 16 * 3, v.Length);
+		// Every piece keeps the fan's winding.
+		for (int t = 0; t < v.Length; t += 3) {
+			Assert.True(Vector3.Dot(Vector3.Cross(v[t + 1] - v[t], v[t + 2] - v[t]), quirk.coreNormal) > 0);
+		}
+	}
+
+	[Fact]
 	public void theEventLogKeepsEntriesInOrderAndTellsTheScreen() {
 		EventLog.entries.Clear();
 		EventLog.Entry told = null;

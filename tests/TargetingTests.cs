@@ -66,6 +66,17 @@ public class TargetingTests {
 	}
 
 	[Fact]
+	public void aDestroyedPursuerNoLongerCounts() {
+		start();
+		int nearest = Play.craft("Raiders 2").id;
+		Play.craft("Alpha 3").GetComponent<ContactManager>().setChosenTarget(nearest);
+		Assert.Equal(1, mine.getIntelligence().countTargeted(nearest));
+		Play.craft("Alpha 3").craftExplode();
+		Host.Frame();
+		Assert.Equal(0, mine.getIntelligence().countTargeted(nearest));
+	}
+
+	[Fact]
 	public void aCraftWithoutEnemiesOrOthersKeepsItsTarget() {
 		start();
 		Play.craft("Raiders 1").craftExplode();
