@@ -34,6 +34,7 @@ public static class GameAssets {
 			missile.AddComponent<LeadingIntercept>();
 
 			playerController = new GameObject("Player Controller");
+			playerController.tag = "MainCamera";
 			playerController.AddComponent<Camera>();
 			playerController.AddComponent<Player>();
 			playerController.AddComponent<FlightController>();

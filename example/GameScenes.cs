@@ -9,6 +9,7 @@ public static class GameScenes {
 		Host.Scene(first, () => new GameObject("GameManager").AddComponent<GameManager>());
 		Host.Scene("GameMenu", () => {
 			GameObject cam = new GameObject("Main Camera");
+			cam.tag = "MainCamera";
 			cam.AddComponent<Camera>();
 			cam.transform.position = new Vector3(0, 0, -30);
 			spin(GameAssets.falconModel, new Vector3(-10, 0, 0));

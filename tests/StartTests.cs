@@ -23,6 +23,13 @@ public class StartTests {
 	}
 
 	[Fact]
+	public void inGenesisTheMainCameraIsThePlayers() {
+		Play.load("Genesis");
+		Assert.True(Play.until(() => Player.instance));
+		Assert.Same(Player.instance.playerCamera.component, Camera.main);
+	}
+
+	[Fact]
 	public void aClickBesideTheShipsChoosesNothing() {
 		Play.load(GameScenes.first);
 		Host.Run(2.1f);
@@ -62,5 +69,17 @@ public class SkyTests {
 		Assert.True(Play.until(() => Venue.venues.Values.All(v => v.prepared), 60));
 		Assert.Equal(0f, venue.GetComponentInChildren<PlanetPanel>().progress());
 		Assert.Equal(ambient, RenderSettings.ambientLight);
+	}
+
+	[Fact]
+	public void aCoherentPanelPaintsDeepOceanShallowOceanAndLighter() {
+		Play.load(GameScenes.first);
+		CoherentPanel panel = new GameObject("panel").AddComponent<CoherentPanel>();
+		panel.gameObject.AddComponent<MeshRenderer>();
+		Host.Run(0.04f);
+		Color[] pix = ((Texture2D)panel.renderer.material.mainTexture).GetPixels();
+		Assert.Contains(new Color(0f, 0f, 0.79607844f), pix);
+		Assert.Contains(pix, c => c.r > 0f && c.r <= 0.4f);
+		Assert.Contains(pix, c => c.r > 0.4f);
 	}
 }

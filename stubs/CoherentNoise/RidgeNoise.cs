@@ -1,4 +1,4 @@
-// Replaces the CoherentNoise library: ridged multifractal gradient noise, values within -1..1.
+// Replaces the CoherentNoise library: ridged multifractal gradient noise, values from 0 up to about 2.
 using System;
 
 namespace CoherentNoise.Generation.Fractal
@@ -15,7 +15,7 @@ namespace CoherentNoise.Generation.Fractal
 
 		public override float GetValue(float x, float y, float z)
 		{
-			float sum = 0, total = 0, amp = 1, freq = 1, weight = 1;
+			float sum = 0, amp = 1, freq = 1, weight = 1;
 			for (int i = 0; i < Octaves; i++)
 			{
 				// Ridges sit where the noise crosses zero; each octave is weighted by the previous
@@ -24,12 +24,11 @@ namespace CoherentNoise.Generation.Fractal
 				signal *= signal * weight;
 				weight = Math.Clamp(signal * 2, 0f, 1f);
 				sum += signal * amp;
-				total += amp;
 				amp *= 0.5f;
 				freq *= 2;
 			}
-			// Each signal is at most 1, so dividing by the summed amplitudes keeps the result in -1..1.
-			return sum / total * 2 - 1;
+			// Each signal is at most 1 and the amplitudes halve, so the sum stays under 2.
+			return sum;
 		}
 	}
 }

@@ -14,6 +14,7 @@ namespace UnityEngine {
 		internal bool isLive;
 		internal bool keptOnLoad;
 		public int layer;
+		public string tag = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
 

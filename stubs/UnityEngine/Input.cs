@@ -66,7 +66,7 @@ namespace UnityEngine {
 		public float fieldOfView = 60;
 		public int cullingMask = -1;
 
-		public static Camera main { get { return Host.liveComponents<Camera>().FirstOrDefault(c => c.enabled); } }
+		public static Camera main { get { return Host.liveComponents<Camera>().FirstOrDefault(c => c.enabled && c.gameObject.tag == "MainCamera"); } }
 
 		float focal { get { return Screen.height / 2f / Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2); } }
 

@@ -124,6 +124,7 @@ namespace UnityEngine {
 			var to = new GameObject(from.name, false);
 			map[from] = to;
 			to.layer = from.layer;
+			to.tag = from.tag;
 			to.activeSelfValue = from.activeSelfValue;
 			map[from.transform] = to.transform;
 			to.transform.localPosition = from.transform.localPosition;
