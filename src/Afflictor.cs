@@ -18,8 +18,13 @@ public class Afflictor : MonoBehaviour {
         }
     }
 
-    void OnTriggerEnter(Collider other) { bang(); }
-    void OnCollisionEnter(Collision collision) { bang(); }
+    void OnTriggerEnter(Collider other) {
+        bang();
+    }
+
+    void OnCollisionEnter(Collision collision) {
+        bang();
+    }
 
     public float maxDamage() {
         return damageSpectrum.Evaluate(0);

@@ -29,10 +29,21 @@ public class Chroma {
 		hue = ((hue + degrees) % 360f + 360f) % 360f;
 	}
 
-	public void shiftSaturation(float amount) { setSaturation(saturation + amount); }
-	public void shiftValue(float amount) { setValue(value + amount); }
-	public void setSaturation(float s) { saturation = Mathf.Clamp(s, 0f, 100f); }
-	public void setValue(float v) { value = Mathf.Clamp(v, 0f, 100f); }
+	public void shiftSaturation(float amount) {
+		setSaturation(saturation + amount);
+	}
+
+	public void shiftValue(float amount) {
+		setValue(value + amount);
+	}
+
+	public void setSaturation(float s) {
+		saturation = Mathf.Clamp(s, 0f, 100f);
+	}
+
+	public void setValue(float v) {
+		value = Mathf.Clamp(v, 0f, 100f);
+	}
 
 	public Color getColor() {
 		float v = value / 100f;

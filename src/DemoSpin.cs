@@ -54,7 +54,9 @@ public class DemoSpin : MonoBehaviour {
 		drawLabel = true;
 	}
 
-	private void OnMouseDown() { GameManager.instance.chooseShip(craft); }
+	private void OnMouseDown() {
+		GameManager.instance.chooseShip(craft);
+	}
 
 	private void OnMouseExit() {
 		drawLabel = false;

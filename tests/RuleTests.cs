@@ -158,7 +158,7 @@ public class RuleTests {
 		EventLog.entryAdded -= screen;
 		Assert.Equal(new[] { EventLog.Kind.TACTICAL, EventLog.Kind.OBJECTIVE }, EventLog.entries.Select(e => e.kind));
 		Assert.Equal("<color=green>two</color>", told.text);
-		Assert.Equal("white", told.colour);
+		Assert.Equal("white", told.color);
 		Assert.Equal("<color=#FF6633>x</color>", EventLog.colorString("x", "#" + ColorUtil.ColorToHex(new Color(1f, 0.4f, 0.2f))));
 	}
 }

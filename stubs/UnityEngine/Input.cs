@@ -35,12 +35,10 @@ namespace UnityEngine {
 			click = false;
 		}
 
-		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 		public static bool GetButton(string buttonName) { return buttons.Contains(buttonName); }
 		public static bool GetButtonDown(string buttonName) { return buttonsDown.Contains(buttonName); }
 		public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && clicked; }
 		public static string[] GetJoystickNames() { return joysticks; }
 
 		// The object under the mouse, along the main camera's ray, gets OnMouseEnter, OnMouseExit and OnMouseDown.

@@ -79,9 +79,6 @@ namespace UnityEngine {
 		public RequireComponent(Type type) { this.type = type; }
 	}
 
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute { }
-
 	[AttributeUsage(AttributeTargets.Method)]
 	public class ContextMenu : Attribute {
 		public ContextMenu(string itemName) { }
@@ -153,11 +150,11 @@ namespace UnityEngine {
 			}
 		}
 
-		// Unity serializes public or [SerializeField] fields of scripts, and all the state of its own types.
+		// Unity serializes public fields of scripts, and all the state of its own types.
 		static bool serialized(FieldInfo f) {
 			if (engineType(f.DeclaringType)) return true;
 			if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
-			return (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && serializable(f.FieldType);
+			return f.IsPublic && serializable(f.FieldType);
 		}
 
 		static bool serializable(Type t) {

@@ -86,22 +86,6 @@ namespace UnityEngine {
 		}
 	}
 
-	public class BoxCollider : Collider {
-		public Vector3 center = Vector3.zero;
-		public Vector3 size = Vector3.one;
-
-		public override Bounds bounds {
-			get {
-				var b = new Bounds(transform.TransformPoint(center), Vector3.zero);
-				for (int i = 0; i < 8; i++) {
-					var corner = new Vector3((i & 1) == 0 ? -0.5f : 0.5f, (i & 2) == 0 ? -0.5f : 0.5f, (i & 4) == 0 ? -0.5f : 0.5f);
-					b.Encapsulate(transform.TransformPoint(center + Vector3.Scale(corner, size)));
-				}
-				return b;
-			}
-		}
-	}
-
 	public class Rigidbody : Component {
 		public bool isKinematic;
 		public bool freezeRotation;
@@ -109,15 +93,12 @@ namespace UnityEngine {
 
 	public struct RaycastHit {
 		public float distance;
-		public Vector3 point;
 		public Collider collider;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
 	public class Collision {
 		public Collider collider;
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public static class Physics {
@@ -139,7 +120,7 @@ namespace UnityEngine {
 			direction = direction.normalized;
 			foreach (Collider c in active()) {
 				if (c.raycast(origin, direction, out float d) && d <= maxDistance && d < hitInfo.distance) {
-					hitInfo = new RaycastHit { distance = d, point = origin + direction * d, collider = c };
+					hitInfo = new RaycastHit { distance = d, collider = c };
 				}
 			}
 			return hitInfo.collider != null;

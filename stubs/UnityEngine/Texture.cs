@@ -2,7 +2,7 @@
 using BigGustave;
 
 namespace UnityEngine {
-	public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum TextureFormat { RGB24 = 3, ARGB32 = 5 }
 
 	public enum TextureWrapMode { Repeat, Clamp }
 

@@ -64,11 +64,6 @@ namespace UnityEngine
 		}
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-		public static Vector3 ClampMagnitude(Vector3 v, float maxLength)
-		{
-			float m = v.magnitude;
-			return m > maxLength ? v * (maxLength / m) : v;
-		}
 
 		public static float Angle(Vector3 from, Vector3 to)
 		{
