@@ -89,11 +89,11 @@ public class ContactManager : MonoBehaviour {
         return hostileCraft.ToList();
     }
 
-	public SortedDictionary<float, Craft> ohostiles() {
+	public List<KeyValuePair<float, Craft>> ohostiles() {
         host = hostiles();
-        // ToDictionary throws if two hostiles are exactly the same distance away.
-        var distances = host.ToDictionary(o => Vector3.Distance(o.transform.position, transform.position), o => o);
-        return new SortedDictionary<float, Craft>(distances);
+        // Nearest first; hostiles at the same distance all stay, in registry order.
+        var distances = host.Select(o => new KeyValuePair<float, Craft>(Vector3.Distance(o.transform.position, transform.position), o));
+        return distances.OrderBy(kv => kv.Key).ToList();
 	}
 
     public Craft selectNearestEnemy() {
@@ -129,7 +129,7 @@ public class ContactManager : MonoBehaviour {
         if (enemies.Count == 0) return null;
 
         // Pick the most appropriate.
-        int targetId = enemies.Values.First().id;
+        int targetId = enemies.First().Value.id;
 
         foreach (var kv in enemies) {
         	// Goes through enemies nearest first and takes the first one with fewer than two

@@ -78,7 +78,8 @@ public class Destructible : MonoBehaviour
 		if ( getIntegrity() < 0.2f )
 		{
 			var go = Instantiate(smokeTrailPrefab, transform.position, Quaternion.identity) as GameObject;
-			craft.venue.add(go);
+			if (craft)
+				craft.venue.add(go);
 			go.transform.parent = this.transform;
 		}
 

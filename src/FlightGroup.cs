@@ -280,7 +280,7 @@ public class FlightGroup : MonoBehaviour {
 			// Clean up the craft list periodically	
 			for(int i = 0; i < _craft.Count; i++) {
 				if( _craft[i] == null ) {
-					_craft.RemoveAt(i);
+					_craft.RemoveAt(i--);
 				}
 			}
 

@@ -69,8 +69,11 @@ public class PlanetQuirk : MonoBehaviour {
 
 		Mesh mesh = new Mesh();
 		
-		// Vertices, UVs and triangles are appended to member lists, so their contents at this
-		// point become the mesh.
+		// Vertices, UVs and triangles are appended to member lists, emptied first so a rebuild
+		// does not keep the last mesh.
+		lvertices.Clear();
+		luv.Clear();
+		ltriangles.Clear();
 		_addFacets(facets, levels);
 		
 		mesh.vertices = lvertices.ToArray();

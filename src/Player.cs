@@ -23,11 +23,13 @@ public class Player : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        playerCamera.component.enabled = true;
+        if (playerCamera.component)
+            playerCamera.component.enabled = true;
 	}
 	
 	public void venueChange() {
-		playerCamera.component.enabled = true;
+		if (playerCamera.component)
+			playerCamera.component.enabled = true;
 	}
 	
 	public void travel(string venueName) {

@@ -60,7 +60,7 @@ public class SharedIntelligence {
 	public bool removeHoming(GameObject homer) {
 		bool found = false;
 		foreach(KeyValuePair<GameObject, HashSet<GameObject>> kvp in homing) {
-			found = found || kvp.Value.Remove(homer);
+			found = kvp.Value.Remove(homer) || found;
 		}
 		return found;
 	}

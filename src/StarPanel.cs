@@ -52,7 +52,8 @@ public class StarPanel : MonoBehaviour {
 			seq.addColor(0.66f, new Color(1.0f, 0.8352941f, 0.8352941f));
 			seq.addColor(1.0f, new Color(0.7f, 0.7f, 1.0f));
 			
-			// Texture / material setup
+			// Texture / material setup; the one made before the cache check is released first
+			Destroy(tex);
 			tex = new Texture2D(texSize, texSize, TextureFormat.RGB24, true);
 			
 			

@@ -44,10 +44,9 @@ public class UserContactManager : MonoBehaviour {
 		
 		// Process hat input in a repeatable, cool-down manner
 		if( hatCool <= 0 ) {
-			// reset cooldown, do events
-			hatCool = 0.5f;
-		
+			// do events, resetting the cooldown only when the hat is pressed
 			if( Input.GetAxis("Joystick Hat X") != 0 ) {
+				hatCool = 0.5f;
 				// Only full deflections of exactly -1 or 1 trigger an action.
 				if( Input.GetAxis("Joystick Hat X") == -1 ) {
 					_manager.component.previousTarget();
@@ -57,6 +56,7 @@ public class UserContactManager : MonoBehaviour {
 				}
 			}
 			if( Input.GetAxis("Joystick Hat Y") != 0 ) {
+				hatCool = 0.5f;
 				if( Input.GetAxis("Joystick Hat Y") == -1 ) {
 				    _manager.component.selectNearestEnemy();
 				} 

@@ -38,6 +38,12 @@ public class DamageTests {
 		shoot();
 		Assert.True(cockpit.fiber < 60);
 		Assert.Contains(enemy.damageHistory, d => d.originator == mine && Mathf.Abs(d.damage - (60 - cockpit.fiber)) < 0.001f);
+
+		// A part outside any craft smokes when badly hurt, as a craft's part does.
+		Destructible rock = new GameObject("rock").AddComponent<Destructible>();
+		Host.Frame();
+		rock.takeDamage(new DamageEvent(90, Vector3.zero, null));
+		Assert.NotNull(rock.GetComponentInChildren<TrailLineRenderer>());
 	}
 
 	[Fact]

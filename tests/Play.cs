@@ -10,13 +10,8 @@ using Xunit;
 static class Play {
 	public static readonly string cache = Path.Combine(Path.GetTempPath(), "space-combat-tests", Environment.ProcessId.ToString());
 
-	class Bin : Ordinance {
-		public static void clear() { recycleBin.Clear(); }
-	}
-
 	public static void load(string scene, string cachePath = null) {
 		Host.Reset();
-		Bin.clear();
 		EventLog.entries.Clear();
 		Application.temporaryCachePath = cachePath ?? cache;
 		Input.SetFrame(mouse: new Vector3(Screen.width / 2f, Screen.height / 2f, 0));

@@ -29,6 +29,13 @@ public class RuleTests {
 		Assert.False(si.removeHoming(missile));
 		Assert.Equal(0, si.countHoming(target));
 		Assert.Null(si.getHoming(missile));
+
+		GameObject other = new GameObject("other");
+		si.addHoming(target, missile);
+		si.addHoming(other, missile);
+		Assert.True(si.removeHoming(missile));
+		Assert.Equal(0, si.countHoming(target));
+		Assert.Equal(0, si.countHoming(other));
 	}
 
 	[Fact]
@@ -141,6 +148,10 @@ public class RuleTests {
 		Host.Run(0.04f);
 		Vector3[] v = quirk.GetComponent<MeshFilter>().sharedMesh.vertices;
 		Assert.Equal(6 * 16 * 3, v.Length);
+		// A rebuild starts from nothing.
+		quirk.dirty = true;
+		Host.Frame();
+		Assert.Equal(v.Length, quirk.GetComponent<MeshFilter>().sharedMesh.vertexCount);
 		// Every piece keeps the fan's winding.
 		for (int t = 0; t < v.Length; t += 3) {
 			Assert.True(Vector3.Dot(Vector3.Cross(v[t + 1] - v[t], v[t + 2] - v[t]), quirk.coreNormal) > 0);

@@ -18,10 +18,10 @@ public class TargetingTests {
 		return c ? c.name : null;
 	}
 
-	// The hat is read once every 26 frames: held that long, it acts once.
-	static void hat(string axis, float value) {
+	// The hat acts when pressed and again each half second it is held: held 0.52 s, it acts once.
+	static void hat(string axis, float value, float seconds = 0.52f) {
 		Input.SetFrame(axisValues: new Dictionary<string, float> { { axis, value } });
-		Host.Run(0.52f);
+		Host.Run(seconds);
 		Input.SetFrame();
 	}
 
@@ -42,6 +42,14 @@ public class TargetingTests {
 		hat("Joystick Hat X", 1);
 		Assert.Equal(ids[1], contacts.currentTargetId);
 		Assert.Equal(contacts.currentTargetId, ContactManager.playerTargetId);
+
+		// Left alone for half a second, the hat takes a one-frame tap, whenever it comes.
+		Host.Run(0.52f);
+		hat("Joystick Hat X", 1, Host.step);
+		Assert.Equal(ids[2], contacts.currentTargetId);
+		Host.Run(0.54f);
+		hat("Joystick Hat X", 1, Host.step);
+		Assert.Equal(ids[3], contacts.currentTargetId);
 	}
 
 	[Fact]
@@ -63,6 +71,11 @@ public class TargetingTests {
 		Input.SetFrame(heldButtons: new[] { "Fire3" });
 		Host.Frame();
 		Assert.Equal("Raiders 2", target());
+
+		// Two enemies on one spot are both weighed.
+		Play.craft("Raiders 1").transform.position = Play.craft("Raiders 2").transform.position;
+		hat("Joystick Hat Y", 1);
+		Assert.Equal("Raiders 1", target());
 	}
 
 	[Fact]

@@ -128,5 +128,10 @@ public class WeaponTests {
 		gun.fire(gun.transform.position + Vector3.up * 100);
 		Assert.Equal(made, mine.venue.GetComponentsInChildren<Ordinance>(true).Length);
 		Assert.Equal(250 + shipSpeed, Play.rounds(mine).Single().GetComponent<Propulsion>().velocity, 3);
+
+		// A round pooled when the scene goes gives way to a new one.
+		Host.Run(4.1f);
+		Play.load(GameScenes.first);
+		Assert.True(Ordinance.Get(gun.ordinance, Vector3.zero, Quaternion.identity));
 	}
 }
