@@ -60,13 +60,16 @@ public class Ordinance : MonoBehaviour {
 		gameObject.SetActive(false);
 	}
 
+	// A pooled round destroyed with its scene is not handed out again.
+	void OnDestroy() {
+		if (recycleBin.ContainsKey(name)) {
+			recycleBin[name].Remove(gameObject);
+		}
+	}
+
 	public static GameObject Get(GameObject prefabParent, Vector3 position, Quaternion rotation) {
 		prefabRegistry[prefabParent.name] = prefabParent;
 		GameObject retVal = null;
-		if (recycleBin.ContainsKey(prefabParent.name)) {
-			// Rounds pooled before a scene load were destroyed with it.
-			recycleBin[prefabParent.name].RemoveAll(o => o == null);
-		}
 		if (recycleBin.ContainsKey(prefabParent.name) && recycleBin[prefabParent.name].Count > 0) {
 			// Oldest pooled object is reused first.
 			retVal = recycleBin[prefabParent.name][0];
