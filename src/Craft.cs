@@ -65,7 +65,7 @@ public class Craft : MonoBehaviour {
 
 
 		var prop = GetComponent<Propulsion>();
-		if ( (bool)prop)
+		if (prop)
 			velocity = transform.forward * prop.velocity;
 
 		var frags = GetComponentsInChildren<Fragment>();

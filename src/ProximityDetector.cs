@@ -88,7 +88,7 @@ class ProximityDetector: MonoBehaviour
 			foreach(var c in contacts){
 				// Only colliders carrying a Fragment count. The HashSet keeps one entry even when
 				// several fragments of one craft overlap.
-				if ( (bool)c.gameObject.GetComponent<Fragment>()){
+				if ( c.gameObject.GetComponent<Fragment>()){
 					var craft = c.gameObject.findInLineage<Craft>();
 					if (craft != null && craft != myCraft )
 						near.Add( craft );

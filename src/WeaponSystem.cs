@@ -72,7 +72,7 @@ public class WeaponSystem : MonoBehaviour {
 		}
 
 		if (currentTarget) {
-			Vector3 leadPosition = ClevernessUtil.predictInterceptPoint(transform.position, ordinanceVelocity, ((Craft)currentTarget).gameObject);
+			Vector3 leadPosition = ClevernessUtil.predictInterceptPoint(transform.position, ordinanceVelocity, currentTarget.gameObject);
 
 			Vector3 solvedShot = leadPosition - transform.position;
 			if (Vector3.Angle(solvedShot, transform.forward) < 20f) {
@@ -101,7 +101,7 @@ public class WeaponSystem : MonoBehaviour {
 		if (currentTarget) {
 			// Lead is solved from the system origin at ordinance speed; the reticle shows only
 			// within 20 degrees of the nose, and within 5 it enables autofire.
-			Vector3 leadPosition = ClevernessUtil.predictInterceptPoint(transform.position, ordinanceVelocity, ((Craft)currentTarget).gameObject);
+			Vector3 leadPosition = ClevernessUtil.predictInterceptPoint(transform.position, ordinanceVelocity, currentTarget.gameObject);
 			
 			Vector3 solvedShot = leadPosition - transform.position;
 			if (Vector3.Angle(solvedShot, transform.forward) < 20f) {
@@ -115,7 +115,7 @@ public class WeaponSystem : MonoBehaviour {
 		
 		foreach (Weapon w in weapons) {
 			// Each weapon gets the current target and converge flag every frame, before it draws.
-			w.target = currentTarget ? ((Craft)currentTarget).gameObject : null;
+			w.target = currentTarget ? currentTarget.gameObject : null;
 			w.converge = converge;
 			w.drawGUI();
 		}
@@ -154,7 +154,7 @@ public class WeaponSystem : MonoBehaviour {
 		
 		GameObject targetDear = null;
 		if (currentTarget) {
-			targetDear = ((Craft)currentTarget).gameObject; 
+			targetDear = currentTarget.gameObject; 
 		}
 		
 		if (sync == SyncMode.SYNCED) {
@@ -241,7 +241,7 @@ public class WeaponSystem : MonoBehaviour {
 	public void checkRange() {
 		// Without a target the reticle keeps its last colour.
 		if (currentTarget != null && leadReticle != null) {
-			if (Vector3.Distance(((Craft)currentTarget).transform.position, transform.position) <= ordinanceRange) {
+			if (Vector3.Distance(currentTarget.transform.position, transform.position) <= ordinanceRange) {
 				leadReticle.color = reticleInRange;
 			} else {
 				leadReticle.color = reticleOutRange;
