@@ -53,7 +53,7 @@ public class Destructible : MonoBehaviour
 	}
 
 	[ContextMenu ("Execute")]
-	public void takeTenDamage()
+	public void takeFifteenDamage()
 	{
 		// Deals 15 damage from the editor context menu.
 		takeDamage( new DamageEvent(15, Vector3.forward, null) );

@@ -152,14 +152,14 @@ public class WeaponSystem : MonoBehaviour {
 			currentTarget = contactManager.currentTarget();
 		}
 		
-		GameObject targetDear = null;
+		GameObject targetObject = null;
 		if (currentTarget) {
-			targetDear = currentTarget.gameObject; 
+			targetObject = currentTarget.gameObject; 
 		}
 		
 		if (sync == SyncMode.SYNCED) {
 			foreach (Weapon w in weapons) {
-				w.target = targetDear;
+				w.target = targetObject;
 				w.fire(convergePoint);
 			}
 			lastFireTime = Time.time;
@@ -176,7 +176,7 @@ public class WeaponSystem : MonoBehaviour {
 			int guns = 0;
 			foreach (Weapon w in weapons) {
 				if (w.staggerGroup == activeStaggerGroup) {
-					w.target = targetDear;
+					w.target = targetObject;
 					w.fire(convergePoint);
 					guns++;
 				}
@@ -187,7 +187,7 @@ public class WeaponSystem : MonoBehaviour {
 			// Gap is the cooldown over guns fired, e.g. 1.8 s over 2 gives 0.9 s.
 			syncWait = weapons[0].coolDown / guns;
 		} else if (sync == SyncMode.SEQUENT) {
-			weapons[activeWeaponIndex].target = targetDear;
+			weapons[activeWeaponIndex].target = targetObject;
 			weapons[activeWeaponIndex].fire(convergePoint);
 			activeWeaponIndex = (activeWeaponIndex + 1) % weapons.Length;
 			lastFireTime = Time.time;
