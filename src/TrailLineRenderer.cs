@@ -20,7 +20,6 @@ public class TrailLineRenderer : MonoBehaviour {
     int i;
     float timeSinceUpdate;
     bool allPointsAdded;
-    Vector3 tempVec;
 
     protected Vector3 getTrailDirection() {
         return -transform.forward;
@@ -34,8 +33,7 @@ public class TrailLineRenderer : MonoBehaviour {
         directions = new Vector3[numberOfPoints];
         line.SetVertexCount ( currentNumberOfPoints );
         for ( i = 0; i < currentNumberOfPoints; i++ ) {
-            tempVec = getTrailDirection();
-            directions[i] = tempVec;
+            directions[i] = getTrailDirection();
             positions[i] = tr.position;
             line.SetPosition ( i, positions[i] );
         }
@@ -54,8 +52,7 @@ public class TrailLineRenderer : MonoBehaviour {
             if ( !allPointsAdded ) {
                 currentNumberOfPoints++;
                 line.SetVertexCount ( currentNumberOfPoints );
-                tempVec = getTrailDirection();
-                directions[0] = tempVec;
+                directions[0] = getTrailDirection();
                 positions[0] = tr.position;
                 line.SetPosition ( 0, positions[0] );
                 if ( currentNumberOfPoints == numberOfPoints ) {
@@ -64,20 +61,15 @@ public class TrailLineRenderer : MonoBehaviour {
             }
             // Old positions
             for ( i = currentNumberOfPoints-1; i > 0; i-- ) {
-                tempVec = positions[i-1];
-                positions[i] = tempVec;
-                tempVec = directions[i-1];
-                directions[i] = tempVec;
+                positions[i] = positions[i-1];
+                directions[i] = directions[i-1];
             }
             // Get the new position..
-            tempVec = getTrailDirection();
-            directions[0] = tempVec;
+            directions[0] = getTrailDirection();
         }
         // Direction while waiting to add new points to line
         for ( i = 1; i < currentNumberOfPoints; i++ ) {
-            tempVec = positions[i];
-            tempVec += directions[i] * Time.deltaTime;
-            positions[i] = tempVec;
+            positions[i] += directions[i] * Time.deltaTime;
             line.SetPosition ( i, positions[i] );
             
         }
