@@ -245,8 +245,8 @@ public class NebulaPanel : MonoBehaviour {
 		renderer.material.mainTexture = tex;
 		
 		// The detail texture is picked from the name checksum, so each panel gets the same one on
-		// every run; the range 0..5 assumes an exclusive upper bound over five entries.
-		Texture r = Resources.Load(mchoices[noise.genRange(0,5,name.checkSum())]) as Texture;						
+		// every run.
+		Texture r = Resources.Load(mchoices[noise.genRange(0,mchoices.Count,name.checkSum())]) as Texture;						
 		renderer.material.SetTexture("_DetailTex",r);				
 		
 		dirty = false;
